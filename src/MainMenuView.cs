@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so on its own it adds no behaviour.
+/// </summary>
+public class MainMenuView : MonoBehaviour {
+}
