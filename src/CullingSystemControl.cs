@@ -48,7 +48,7 @@ public class CullingSystemControl : MonoBehaviour
 		{
 			Flags.Quadrant q = OCSManager.Instance.IsThePlayerInside(collider.bounds);
 
-			if (q == Flags.Quadrant.Inside)
+			if (q == Flags.Quadrant.InsideBuilding)
 			{
 				bgac.StartInsideAudio();
 			}

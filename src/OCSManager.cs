@@ -43,6 +43,7 @@ public class OCSManager : CSBase
 			// Stopping by name does not stop a coroutine started through an IEnumerator, so
 			// several 3 second timers can overlap.
 			StopCoroutine("PlayerhasLeftAreaDisableAll");
+			playerHasLeftTheArea = true;
 			StartCoroutine(PlayerhasLeftAreaDisableAll(q));
 		}
 		
