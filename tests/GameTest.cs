@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a fresh engine with the example's levels and its own settings folder.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Runner.Reset();
+		Application.persistentDataPath = dataDir;
+		GameLevels.Register();
+	}
+
+	public void Dispose()
+	{
+		Runner.Reset();
+		if (Directory.Exists(dataDir))
+			Directory.Delete(dataDir, true);
+	}
+
+	/// <summary>
+	/// A new process on the same machine: the engine starts again, the kept settings stay.
+	/// </summary>
+	protected static void Restart()
+	{
+		Runner.Reset();
+		GameLevels.Register();
+	}
+
+	protected static void Do(params string[] commands)
+	{
+		foreach (string c in commands)
+			Host.Execute(c);
+	}
+
+	protected static void ToMenu()
+	{
+		Application.LoadLevel("00-Boot");
+		Host.Wait(3f);
+	}
+
+	protected static void ToWorld(string button = "Play")
+	{
+		ToMenu();
+		Do("click " + button, "wait 4");
+	}
+
+	protected static GameObject Named(string name)
+	{
+		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
+			if (go.name == name)
+				return go;
+		return null;
+	}
+
+	protected static T Named<T>(string name) where T : Component
+	{
+		return Named(name).GetComponent<T>();
+	}
+}
