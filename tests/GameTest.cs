@@ -54,6 +54,16 @@ public abstract class GameTest : IDisposable
 		Do("click " + button, "wait 4");
 	}
 
+	/// <summary>
+	/// Adds objects on top of what is loaded, the way a level loads them (Awake after the builder).
+	/// </summary>
+	protected static void AddScene(Action build)
+	{
+		Application.RegisterLevel("test scene", build);
+		Application.LoadLevelAdditiveAsync("test scene");
+		Runner.Frame();
+	}
+
 	protected static GameObject Named(string name)
 	{
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
