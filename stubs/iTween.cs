@@ -62,7 +62,8 @@ public class iTween : MonoBehaviour
 		if (finished)
 			return;
 		elapsed += Time.deltaTime;
-		float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+		// The small margin absorbs float drift from summing deltaTime.
+		float t = elapsed + 0.0001f >= duration ? 1f : elapsed / duration;
 		if (t < 1f)
 		{
 			float e = ease == EaseType.easeOutQuad ? t * (2f - t) : t;
