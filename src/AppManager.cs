@@ -79,11 +79,29 @@ public class AppManager : MonoBehaviour
 	public void TogglePause()
 	{
 		gamePaused = !gamePaused;
+		OnGameTogglePaused = Living(OnGameTogglePaused);
 
 		if (OnGameTogglePaused != null)
 		{
 			OnGameTogglePaused();
 		}
+	}
+
+	/// <summary>
+	/// Drops listeners whose object went with its level; some only unsubscribe on quit.
+	/// </summary>
+	public static T Living<T>(T listeners) where T : System.Delegate
+	{
+		if (listeners == null)
+			return null;
+
+		foreach (System.Delegate listener in listeners.GetInvocationList())
+		{
+			if (listener.Target is Object target && !target)
+				listeners = (T)System.Delegate.Remove(listeners, listener);
+		}
+
+		return listeners;
 	}
 
 	public void FadeToBlack()

@@ -54,6 +54,8 @@ public class UiManager : MonoBehaviour
 	/// </summary>
 	public void MainMenu()
 	{
+		OnEndGame = AppManager.Living(OnEndGame);
+
 		if (OnEndGame != null)
 		{
 			OnEndGame();
