@@ -107,8 +107,8 @@ public class InGameHelpManager : UiBase
     {
         // Markup shorthand: <text> becomes green, #text* becomes bold, so these four characters
         // can't appear literally.
-        string txtFormatted = txt.Replace("<", "<color=green>");
-        txtFormatted = txtFormatted.Replace(">", "</color>");
+        // Both brackets go in one pass, so the colour tag's own '>' is not rewritten.
+        string txtFormatted = System.Text.RegularExpressions.Regex.Replace(txt, "<([^<>]*)>", "<color=green>$1</color>");
 
         txtFormatted = txtFormatted.Replace("#", "<b>");
         txtFormatted = txtFormatted.Replace("*", "</b>");
