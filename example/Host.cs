@@ -18,7 +18,7 @@ public static class Host
 			return;
 
 		Console.WriteLine("> " + line.Trim());
-		string arg = words.Length > 1 ? words[1] : "";
+		string arg = string.Join(" ", words, 1, words.Length - 1);
 
 		switch (words[0])
 		{
