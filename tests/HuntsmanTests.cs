@@ -1,0 +1,203 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class HuntsmanTests : GameTest
+{
+	static GameObject Obj(string name, float x, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent)
+			go.transform.parent = parent.transform;
+		go.transform.position = new Vector3(x, 1f, 10f);
+		return go;
+	}
+
+	static HuntsmanMecanimControl Huntsman()
+	{
+		return Named<HuntsmanMecanimControl>("Huntsman");
+	}
+
+	static void Move(GameObject go, float x)
+	{
+		go.transform.position = new Vector3(x, 1f, 10f);
+		Runner.Frame();
+	}
+
+	[Fact]
+	public void RandomPointsComeWithoutRepeatsUntilTheListEmptiesThenRefillFromTheScene()
+	{
+		ToWorld();
+		HashSet<GameObject> drawn = new HashSet<GameObject>();
+		for (int i = 0; i < 3; i++)
+			drawn.Add(HuntsmanManager.Instance.ReturnRandomPt(false));
+		Assert.Equal(3, drawn.Count);
+
+		GameObject late = Obj("NavPt3", -40f);
+		late.tag = "HuntsmanNavPt";
+		drawn.Clear();
+		for (int i = 0; i < 4; i++)
+			drawn.Add(HuntsmanManager.Instance.ReturnRandomPt(false));
+		Assert.Equal(4, drawn.Count);
+		Assert.Contains(late, drawn);
+	}
+
+	[Fact]
+	public void ThirdLimbTouchedDropsTheHuntsmanOnce()
+	{
+		ToWorld();
+		AddScene(() =>
+		{
+			GameObject limb = Obj("Limb", 10f);
+			limb.AddComponent<BoxCollider>().isTrigger = true;
+			limb.AddComponent<ProstheticCollisionControl>().sndFx = new AudioClip("limb creaks", 1f);
+		});
+		AudioSource voice = Huntsman().environSndSrc;
+
+		Do("move 10 0.9 10");
+		Assert.Equal("limb creaks", SndFxManager.Instance.audioSrc.clip.name);
+		Do("move 0 0.9 10", "move 10 0.9 10", "move 0 0.9 10");
+		Assert.NotEqual("huntsman falls", voice.clip.name);
+		Do("move 10 0.9 10", "wait 0.5");
+		Assert.Equal("huntsman falls", voice.clip.name);
+		Assert.True(Huntsman().GetComponent<Animator>().GetBool("Drop"));
+
+		for (int i = 0; i < 3; i++)
+			Do("move 0 0.9 10", "move 10 0.9 10");
+		Assert.InRange(voice.time, 0.5f, 1f);
+	}
+
+	[Fact]
+	public void HuntsmanWalksToItsTargetThenWaitsToZapWithItsZapperOn()
+	{
+		ToWorld();
+		HuntsmanMecanimControl h = Huntsman();
+
+		Do("interact Teddy");
+		Assert.Equal(Flags.HuntsmanState.LookingForPlayer, HuntsmanManager.Instance.ACTION);
+		Assert.True(h.goingWandering);
+		Do("wait 6");
+
+		Assert.Equal(Flags.HuntsmanState.WaitingToZapPlayer, HuntsmanManager.Instance.ACTION);
+		Assert.False(h.goingWandering);
+		Assert.InRange(Vector3.Distance(h.transform.position, HuntsmanManager.Instance.wanderToPt.position), 0.9f, 1f);
+		Assert.True(h.hhc.healthZapperTrigger.activeSelf);
+		Assert.True(HuntsmanManager.Instance.idleZapping);
+	}
+
+	[Fact]
+	public void PathNodesRelayTheirWayPointAndFlipTurnsWhenFlagged()
+	{
+		ToWorld();
+		AddScene(() =>
+		{
+			foreach (string name in new[] { "Flipping", "Fixed" })
+			{
+				GameObject go = Obj(name, -50f);
+				go.AddComponent<BoxCollider>().isTrigger = true;
+				HuntsmanPathNode node = go.AddComponent<HuntsmanPathNode>();
+				node.pathNodeAction = Flags.PathNodeAction.LeftTurn;
+				node.flipIfTurningNodeOnPassing = name == "Flipping";
+				node.removeMe = Obj("Marker" + name, -50f);
+			}
+		});
+		Runner.Frame();
+
+		Assert.Equal(Flags.PathNodeAction.RightTurn, Named<HuntsmanPathNode>("Flipping").pathNodeAction);
+		Assert.Equal(Flags.PathNodeAction.LeftTurn, Named<HuntsmanPathNode>("Fixed").pathNodeAction);
+		Assert.Null(Named("MarkerFixed"));
+	}
+
+	[Fact]
+	public void SpawnPointBecomesAPathNode4sAfterTheHuntsmanSpawnsThere()
+	{
+		ToWorld();
+		AddScene(() =>
+		{
+			GameObject go = Obj("Spawn", -70f);
+			go.AddComponent<BoxCollider>().enabled = false;
+			HuntsmanSpawnPoint sp = go.AddComponent<HuntsmanSpawnPoint>();
+			sp.changeActionAfterSpawn = true;
+			sp.pathNodeAction = Flags.PathNodeAction.Walk;
+			sp.firstNodeInPath = Obj("Next", -80f).transform;
+		});
+		GameObject spawn = Named("Spawn");
+
+		Huntsman().MoveToSpawnPoint(spawn);
+		Assert.Equal(spawn.transform.position, Huntsman().transform.position);
+		Runner.Run(3.9f);
+		Assert.Null(spawn.GetComponent<HuntsmanPathNode>());
+		Runner.Run(0.2f);
+
+		HuntsmanPathNode node = spawn.GetComponent<HuntsmanPathNode>();
+		Assert.Equal(Flags.PathNodeAction.Walk, node.pathNodeAction);
+		Assert.Same(Named("Next").transform, node.nextNodeInPath);
+		Assert.True(spawn.GetComponent<Collider>().enabled);
+		Assert.Null(spawn.GetComponent<HuntsmanSpawnPoint>());
+	}
+
+	[Fact]
+	public void FeetStepOnlyOnCarpetAndCapLayersAndTellTheBody()
+	{
+		GameObject foot = null;
+		AddScene(() =>
+		{
+			new GameObject("Manager").AddComponent<HuntsmanManager>();
+			GameObject leg = Obj("Leg", 0f);
+			leg.AddComponent<HelperTests.Ear>();
+			foot = Obj("Foot", 0f, leg);
+			foot.AddComponent<BoxCollider>().isTrigger = true;
+			foot.AddComponent<AudioSource>().clip = new AudioClip("step", 0.1f);
+			foot.audio.playOnAwake = false;
+			foot.AddComponent<HuntsmanFootControl>();
+			int[] layers = { 8, 10, 17 };
+			for (int i = 0; i < 3; i++)
+				Obj("Floor" + layers[i], 10f * (i + 1)).AddComponent<BoxCollider>().gameObject.layer = layers[i];
+		});
+		HelperTests.Ear leg = Named<HelperTests.Ear>("Leg");
+
+		Move(foot, 20f);
+		Assert.False(foot.audio.isPlaying);
+		HuntsmanManager.Instance.ignorePlayer = false;
+		Move(foot, 10f);
+		Assert.False(foot.audio.isPlaying);
+		Move(foot, 20f);
+		Assert.True(foot.audio.isPlaying);
+		Move(foot, 30f);
+		Assert.Equal("FootHitGround ", leg.log);
+		Runner.Run(0.1f);
+		Move(foot, 0f);
+		Move(foot, 30f);
+		Assert.Equal("FootHitGround FootHitGround ", leg.log);
+	}
+
+	[Fact]
+	public void ProstheticGroupRandomisesOnlyTheYaw()
+	{
+		AddScene(() =>
+		{
+			GameObject leg = Obj("Prosthetic", 0f);
+			leg.transform.localEulerAngles = new Vector3(10f, 0f, 20f);
+			leg.AddComponent<ProstheticGroupControl>().prosthetics = new[] { leg.transform };
+		});
+
+		Vector3 e = Named("Prosthetic").transform.localEulerAngles;
+		Assert.Equal(10f, e.x, 3);
+		Assert.Equal(20f, e.z, 3);
+		Assert.NotEqual(0f, e.y, 1);
+	}
+
+	[Fact]
+	public void GameOverFadesTheHuntsmansSounds()
+	{
+		ToWorld();
+		HuntsmanMecanimControl h = Huntsman();
+		Assert.True(h.environSndSrc.isPlaying && h.ticking.isPlaying);
+
+		AppManager.Instance.GAMEOVER = true;
+		Runner.Run(0.2f);
+		Assert.InRange(h.environSndSrc.volume, 0.25f, 0.35f);
+		Runner.Run(0.4f);
+		Assert.False(h.environSndSrc.isPlaying || h.ticking.isPlaying);
+	}
+}
