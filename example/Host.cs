@@ -41,7 +41,8 @@ public static class Host
 				break;
 			case "interact":
 				GameObject target = Named(arg);
-				vp_Interactable thing = target ? target.GetComponent<vp_Interactable>() : null;
+				// The kit interacts with what its ray hits, so only through an enabled collider.
+				vp_Interactable thing = target && target.collider && target.collider.enabled ? target.GetComponent<vp_Interactable>() : null;
 				if (thing && PlayerManagerMk2.Instance)
 					Console.WriteLine("[interact] " + arg + (thing.TryInteract(PlayerManagerMk2.Instance.GetComponent<vp_FPPlayerEventHandler>()) ? "" : " (nothing happens)"));
 				else if (target)
