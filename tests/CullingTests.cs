@@ -3,15 +3,6 @@ using Xunit;
 
 public class CullingTests : GameTest
 {
-	static GameObject Obj(string name, float x = 0f, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent)
-			go.transform.parent = parent.transform;
-		go.transform.position = new Vector3(x, 0f, 0f);
-		return go;
-	}
-
 	static Renderer Rend(string name, GameObject parent = null, float x = 0f)
 	{
 		Renderer r = Obj(name, x, parent).AddComponent<Renderer>();

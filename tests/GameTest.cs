@@ -64,6 +64,24 @@ public abstract class GameTest : IDisposable
 		Runner.Frame();
 	}
 
+	protected static GameObject Obj(string name, float x = 0f, GameObject parent = null, float y = 0f, float z = 0f)
+	{
+		GameObject go = new GameObject(name);
+		if (parent)
+			go.transform.parent = parent.transform;
+		go.transform.position = new Vector3(x, y, z);
+		return go;
+	}
+
+	/// <summary>
+	/// Moves an object and runs a frame, so the physics sees it there.
+	/// </summary>
+	protected static void Move(GameObject go, float x, float y = 0f, float z = 0f)
+	{
+		go.transform.position = new Vector3(x, y, z);
+		Runner.Frame();
+	}
+
 	protected static GameObject Named(string name)
 	{
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))

@@ -45,7 +45,7 @@ public class GhostTests : GameTest
 		ToWorld();
 		AddScene(() =>
 		{
-			GhostControl gc = Obj("Doorway").AddComponent<GhostControl>();
+			GhostControl gc = Box(Obj("Doorway"), 1f).gameObject.AddComponent<GhostControl>();
 			gc.orphan = Flags.Orphan.Bertie;
 			gc.movie = Flags.Movie.Ghost;
 			gc.onlyIfCarryingThis = Flags.ToyType.Doll;
@@ -70,7 +70,7 @@ public class GhostTests : GameTest
 		ToWorld();
 		AddScene(() =>
 		{
-			PianoControl piano = Obj("Piano").AddComponent<PianoControl>();
+			PianoControl piano = Box(Obj("Piano"), 1f).gameObject.AddComponent<PianoControl>();
 			piano.orphan = Flags.Orphan.Bertie;
 			piano.movie = Flags.Movie.Warning;
 		});

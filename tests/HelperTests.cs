@@ -14,21 +14,6 @@ public class HelperTests : GameTest
 		void FootHitGround(GameObject foot) { log += "FootHitGround "; }
 	}
 
-	static GameObject Obj(string name, float x, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent)
-			go.transform.parent = parent.transform;
-		go.transform.position = new Vector3(x, 0f, 0f);
-		return go;
-	}
-
-	static void Move(GameObject go, float x)
-	{
-		go.transform.position = new Vector3(x, 0f, 0f);
-		Runner.Frame();
-	}
-
 	[Fact]
 	public void HintShowsItsCountOfTimesWithMarkupThenIsMarkedAllSeen()
 	{

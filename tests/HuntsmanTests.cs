@@ -4,24 +4,9 @@ using Xunit;
 
 public class HuntsmanTests : GameTest
 {
-	static GameObject Obj(string name, float x, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent)
-			go.transform.parent = parent.transform;
-		go.transform.position = new Vector3(x, 1f, 10f);
-		return go;
-	}
-
 	static HuntsmanMecanimControl Huntsman()
 	{
 		return Named<HuntsmanMecanimControl>("Huntsman");
-	}
-
-	static void Move(GameObject go, float x)
-	{
-		go.transform.position = new Vector3(x, 1f, 10f);
-		Runner.Frame();
 	}
 
 	[Fact]
@@ -33,7 +18,7 @@ public class HuntsmanTests : GameTest
 			drawn.Add(HuntsmanManager.Instance.ReturnRandomPt(false));
 		Assert.Equal(3, drawn.Count);
 
-		GameObject late = Obj("NavPt3", -40f);
+		GameObject late = Obj("NavPt3", -40f, null, 1f, 10f);
 		late.tag = "HuntsmanNavPt";
 		drawn.Clear();
 		for (int i = 0; i < 4; i++)
@@ -48,7 +33,7 @@ public class HuntsmanTests : GameTest
 		ToWorld();
 		AddScene(() =>
 		{
-			GameObject limb = Obj("Limb", 10f);
+			GameObject limb = Obj("Limb", 10f, null, 1f, 10f);
 			limb.AddComponent<BoxCollider>().isTrigger = true;
 			limb.AddComponent<ProstheticCollisionControl>().sndFx = new AudioClip("limb creaks", 1f);
 		});
@@ -93,12 +78,12 @@ public class HuntsmanTests : GameTest
 		{
 			foreach (string name in new[] { "Flipping", "Fixed" })
 			{
-				GameObject go = Obj(name, -50f);
+				GameObject go = Obj(name, -50f, null, 1f, 10f);
 				go.AddComponent<BoxCollider>().isTrigger = true;
 				HuntsmanPathNode node = go.AddComponent<HuntsmanPathNode>();
 				node.pathNodeAction = Flags.PathNodeAction.LeftTurn;
 				node.flipIfTurningNodeOnPassing = name == "Flipping";
-				node.removeMe = Obj("Marker" + name, -50f);
+				node.removeMe = Obj("Marker" + name, -50f, null, 1f, 10f);
 			}
 		});
 		Runner.Frame();
@@ -114,12 +99,12 @@ public class HuntsmanTests : GameTest
 		ToWorld();
 		AddScene(() =>
 		{
-			GameObject go = Obj("Spawn", -70f);
+			GameObject go = Obj("Spawn", -70f, null, 1f, 10f);
 			go.AddComponent<BoxCollider>().enabled = false;
 			HuntsmanSpawnPoint sp = go.AddComponent<HuntsmanSpawnPoint>();
 			sp.changeActionAfterSpawn = true;
 			sp.pathNodeAction = Flags.PathNodeAction.Walk;
-			sp.firstNodeInPath = Obj("Next", -80f).transform;
+			sp.firstNodeInPath = Obj("Next", -80f, null, 1f, 10f).transform;
 		});
 		GameObject spawn = Named("Spawn");
 
@@ -143,31 +128,31 @@ public class HuntsmanTests : GameTest
 		AddScene(() =>
 		{
 			new GameObject("Manager").AddComponent<HuntsmanManager>();
-			GameObject leg = Obj("Leg", 0f);
+			GameObject leg = Obj("Leg", 0f, null, 1f, 10f);
 			leg.AddComponent<HelperTests.Ear>();
-			foot = Obj("Foot", 0f, leg);
+			foot = Obj("Foot", 0f, leg, 1f, 10f);
 			foot.AddComponent<BoxCollider>().isTrigger = true;
 			foot.AddComponent<AudioSource>().clip = new AudioClip("step", 0.1f);
 			foot.audio.playOnAwake = false;
 			foot.AddComponent<HuntsmanFootControl>();
 			int[] layers = { 8, 10, 17 };
 			for (int i = 0; i < 3; i++)
-				Obj("Floor" + layers[i], 10f * (i + 1)).AddComponent<BoxCollider>().gameObject.layer = layers[i];
+				Obj("Floor" + layers[i], 10f * (i + 1), null, 1f, 10f).AddComponent<BoxCollider>().gameObject.layer = layers[i];
 		});
 		HelperTests.Ear leg = Named<HelperTests.Ear>("Leg");
 
-		Move(foot, 20f);
+		Move(foot, 20f, 1f, 10f);
 		Assert.False(foot.audio.isPlaying);
 		HuntsmanManager.Instance.ignorePlayer = false;
-		Move(foot, 10f);
+		Move(foot, 10f, 1f, 10f);
 		Assert.False(foot.audio.isPlaying);
-		Move(foot, 20f);
+		Move(foot, 20f, 1f, 10f);
 		Assert.True(foot.audio.isPlaying);
-		Move(foot, 30f);
+		Move(foot, 30f, 1f, 10f);
 		Assert.Equal("FootHitGround ", leg.log);
 		Runner.Run(0.1f);
-		Move(foot, 0f);
-		Move(foot, 30f);
+		Move(foot, 0f, 1f, 10f);
+		Move(foot, 30f, 1f, 10f);
 		Assert.Equal("FootHitGround FootHitGround ", leg.log);
 	}
 
@@ -176,7 +161,7 @@ public class HuntsmanTests : GameTest
 	{
 		AddScene(() =>
 		{
-			GameObject leg = Obj("Prosthetic", 0f);
+			GameObject leg = Obj("Prosthetic", 0f, null, 1f, 10f);
 			leg.transform.localEulerAngles = new Vector3(10f, 0f, 20f);
 			leg.AddComponent<ProstheticGroupControl>().prosthetics = new[] { leg.transform };
 		});
