@@ -16,4 +16,22 @@ public class BootTests : GameTest
 		Assert.True(Screen.showCursor);
 		Assert.Equal(Vector3.zero, Named("Phone").transform.position);
 	}
+
+	[Fact]
+	public void PlayStartsAFreshGameAndLoadsTheWorldOnceThePhoneIsAway()
+	{
+		ToMenu();
+		Do("click Play", "wait 0.5");
+
+		Assert.InRange(AudioManager.Instance.audioSrc.volume, 0.1f, 0.9f);
+		Assert.Equal("01-MainMenu", Application.loadedLevelName);
+		Assert.Null(SavedGamesManager.Instance.previousGameState);
+
+		Do("wait 3.5");
+		Assert.False(AudioManager.Instance.audioSrc.isPlaying);
+		Assert.Equal(Flags.Levels.World, LevelManager.Instance.currentLoadedLevel);
+		Assert.NotNull(Named("Player"));
+		Assert.NotNull(Named("Teddy"));
+		Assert.Equal(0f, AppManager.Instance.fadeAlpha);
+	}
 }
