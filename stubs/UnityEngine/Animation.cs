@@ -13,11 +13,9 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { (bools ??= new Dictionary<string, bool>())[name] = value; }
 		public bool GetBool(string name) { bool v; return bools != null && bools.TryGetValue(name, out v) && v; }
-		public void SetTrigger(string name) { SetBool(name, true); }
 		public void SetFloat(string name, float value) { (floats ??= new Dictionary<string, float>())[name] = value; }
 		public float GetFloat(string name) { float v; return floats != null && floats.TryGetValue(name, out v) ? v : 0f; }
 		public void SetLayerWeight(int layer, float w) { (weights ??= new Dictionary<int, float>())[layer] = w; }
-		public float GetLayerWeight(int layer) { float v; return weights != null && weights.TryGetValue(layer, out v) ? v : layer == 0 ? 1f : 0f; }
 
 		// The engine asks the object's scripts for root motion once a frame.
 		internal override void EngineUpdate()

@@ -90,10 +90,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
 		AudioClip current;
 		Playhead head;
 		float oneShotEnd = float.NegativeInfinity;

@@ -112,13 +112,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Data.Remove(key))
-				Save();
-		}
 	}
 
 	public static class Resources
@@ -188,14 +181,6 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
-		Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
-
-		public GUIStyle GetStyle(string styleName)
-		{
-			if (!styles.TryGetValue(styleName, out GUIStyle s))
-				styles[styleName] = s = new GUIStyle { name = styleName };
-			return s;
-		}
 	}
 
 	public class GUIStyle

@@ -59,7 +59,6 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		public Vector3 velocity;
-		public float mass = 1f;
 		// Forces are only kept: no solver moves the body.
 		public Vector3 force;
 

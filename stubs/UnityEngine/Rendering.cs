@@ -9,35 +9,12 @@ namespace UnityEngine
 		public bool castShadows = true;
 		public bool receiveShadows = true;
 		Material mat;
-		bool instanced;
 
-		// Per-renderer copy of the shared material, made on first use.
+		// The renderer's own material, made on first use.
 		public Material material
 		{
-			get
-			{
-				if (!instanced)
-				{
-					mat = mat != null ? new Material(mat) : new Material((Shader)null);
-					instanced = true;
-				}
-				return mat;
-			}
-			set
-			{
-				mat = value;
-				instanced = true;
-			}
-		}
-
-		public Material sharedMaterial
-		{
-			get { return mat; }
-			set
-			{
-				mat = value;
-				instanced = false;
-			}
+			get { return mat ?? (mat = new Material((Shader)null)); }
+			set { mat = value; }
 		}
 
 		public Bounds bounds { get { return Physics.Box(transform, Vector3.zero, Vector3.one); } }
@@ -70,14 +47,6 @@ namespace UnityEngine
 		{
 			this.shader = shader;
 			name = shader != null ? shader.name : "Material";
-		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			color = source.color;
-			shader = source.shader;
-			textures = new Dictionary<string, Texture>(source.textures);
 		}
 
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
@@ -143,7 +112,6 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
 	}
 
 	public class ParticleEmitter : Component

@@ -116,12 +116,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentT is null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
 
 		public IEnumerator GetEnumerator()
 		{
