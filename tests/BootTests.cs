@@ -6,6 +6,7 @@ public class BootTests : GameTest
 	[Fact]
 	public void BootLoadsTheMenuWhichFadesInPlaysMusicAndTakesInput()
 	{
+		Screen.showCursor = false;
 		ToMenu();
 
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
@@ -21,11 +22,15 @@ public class BootTests : GameTest
 	public void PlayStartsAFreshGameAndLoadsTheWorldOnceThePhoneIsAway()
 	{
 		ToMenu();
+		SavedGamesManager.Instance.SaveIntState("App", 1);
+		SavedGamesManager.Instance.LoadSaveData();
 		Do("click Play", "wait 0.5");
 
 		Assert.InRange(AudioManager.Instance.audioSrc.volume, 0.1f, 0.9f);
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
+		Assert.False(Screen.showCursor);
 		Assert.Null(SavedGamesManager.Instance.previousGameState);
+		Assert.Equal("{}", PlayerPrefs.GetString("SavedGame"));
 
 		Do("wait 3.5");
 		Assert.False(AudioManager.Instance.audioSrc.isPlaying);
