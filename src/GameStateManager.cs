@@ -62,6 +62,7 @@ public class GameStateManager : MonoBehaviour
 	public void NewGame()
 	{
 		totalToysReturned = 0;
+		movIdx = 0;
 		winStateInPlay = false;
 		portraitCurrentlyPlaying = null;
 		finishGameTrigger.SetActive(false);

@@ -19,11 +19,6 @@ public class GhostControl : vp_Interactable
 			GameStateManager.Instance.portraitCurrentlyPlaying.SendMessage("HardStopAudio");
 		}
 
-		// Marked done even when the film does not play because the player holds the wrong toy, so
-		// this ghost never tries again.
-		done = true;
-		SaveState();
-
 		//check for the setting
 		if (onlyIfCarryingThis == Flags.ToyType.None)
 		{
@@ -37,8 +32,11 @@ public class GhostControl : vp_Interactable
 		return true;
 	}
 
+	// Marked done only when the film plays, so a ghost waiting for a toy tries again.
 	void PlayMovieNow()
 	{
+		done = true;
+		SaveState();
 		MovieManagerMk2.Instance.PlayThisMovie(orphan, movie);
 	}
 

@@ -34,7 +34,7 @@ public class OCSManager : CSBase
 	
 	public void LeftQuadrant(string n) 
 	{
-		int idx = CheckQuadrant(n, typeof (OCSQuadrantControl));
+		int idx = ReturnIdxOfMatchingQuadrant(n, typeof (OCSQuadrantControl));
 		if (idx == -1) return;
 		
 		OCSQuadrantControl q = (OCSQuadrantControl) quadrants[idx];

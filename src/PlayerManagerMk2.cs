@@ -116,6 +116,14 @@ public class PlayerManagerMk2 : MonoBehaviour
 		while (health > 0f)
 		{
 			yield return null;
+
+			// He stopped waiting to zap and walked off.
+			if (!HuntsmanManager.Instance.idleZapping)
+			{
+				YouGotAwayFromHim();
+				yield break;
+			}
+
 			health -= healthDrainPerSecond * Time.deltaTime;
 			InGameUiManager.Instance.SetHealthBar(health);
 		}

@@ -49,6 +49,31 @@ public class CullingTests : GameTest
 	}
 
 	[Fact]
+	public void LeavingTheHallForAnOverlappingKitchenHidesNotTheKitchen()
+	{
+		ToMenu();
+		GameObject player = null;
+		AddScene(() =>
+		{
+			Obj("OCS").AddComponent<OCSManager>();
+			Rend("HallRoom", null, 50f).gameObject.AddComponent<OCSRoomControl>();
+			Rend("KitchenRoom", null, 68f).gameObject.AddComponent<OCSRoomControl>();
+			Quad("Hall", 50f, "OrphanageQuadrant", 20f).AddComponent<OCSQuadrantControl>().onPlayerLeftTurnOff = true;
+			Quad("Kitchen", 65f, "OrphanageQuadrant", 20f).AddComponent<OCSQuadrantControl>().onPlayerLeftTurnOff = true;
+			Obj("Ambience").AddComponent<AudioSource>().gameObject.AddComponent<BgAudioControl>();
+			player = Quad("Player", 100f, "Player");
+			player.AddComponent<CullingSystemControl>();
+		});
+
+		Move(player, 50f);
+		Move(player, 57f);
+		Move(player, 68f);
+		Do("wait 3.1");
+		Assert.Equal("Kitchen", OCSManager.Instance.quadrantPlayerIsIn);
+		Assert.True(Named<Renderer>("KitchenRoom").enabled);
+	}
+
+	[Fact]
 	public void QuadrantNamesTellCellarBeforeOutsideBeforeMazeElseBuilding()
 	{
 		string[] names = { "OutsideCellar", "MazeOutside", "HedgeMaze", "Attic" };

@@ -54,13 +54,16 @@ public class GhostTests : GameTest
 		Named<GhostControl>("AgnesGhost").onlyIfCarryingThis = Flags.ToyType.Teddy;
 
 		Do("interact Doorway");
-		Assert.True(Named<GhostControl>("Doorway").done);
+		Assert.False(Named<GhostControl>("Doorway").done);
 		Assert.Null(Screen());
 
 		Do("interact AgnesGhost");
 		Assert.Equal("Agnes Ghost film", Screen().name);
 		Assert.True(PlayerManagerMk2.Instance.fullscreen);
 		Assert.False(Named<GhostControl>("AgnesGhost").TryInteract(null));
+
+		Do("wait 3", "press Drop", "interact Doll", "interact Doorway");
+		Assert.Equal("Bertie Ghost film", Screen().name);
 		Assert.False(Named<GhostControl>("Doorway").TryInteract(null));
 	}
 

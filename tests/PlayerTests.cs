@@ -62,6 +62,10 @@ public class PlayerTests : GameTest
 		Assert.Equal("04-GameOver", Application.loadedLevelName);
 		Do("wait 8");
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
+
+		Do("wait 3", "click Play", "wait 4", "interact Teddy", "move 20 0.9 10", "press Drop", "wait 3",
+			"interact Doll", "move 20 0.9 -10", "press Drop", "wait 1");
+		Assert.Equal("Agnes Warning film", Film());
 	}
 
 	[Fact]
@@ -98,6 +102,7 @@ public class PlayerTests : GameTest
 		}
 		else
 		{
+			HuntsmanManager.Instance.idleZapping = true;
 			Pm.HuntsmanHasGotYouRunAway();
 			Do("wait 1");
 			Assert.True(bar.activeSelf);
@@ -117,6 +122,20 @@ public class PlayerTests : GameTest
 		Assert.True(AppManager.Instance.GAMEOVER);
 		Do("wait 1");
 		Assert.Equal("05-LoseMovie", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheZapEndsWhenTheHuntsmanStopsWaitingAndWalksOff()
+	{
+		ToWorld();
+		Do("interact Teddy", "wait 6");
+		Vector3 at = Named("Huntsman").transform.position;
+		Move(Named("Player"), at.x - 1.5f, 0.9f, at.z);
+		Assert.True(InGameUiManager.Instance.healthBar.activeSelf);
+
+		Do("wait 10.5");
+		Assert.False(InGameUiManager.Instance.healthBar.activeSelf);
+		Assert.False(AppManager.Instance.GAMEOVER);
 	}
 
 	[Fact]
