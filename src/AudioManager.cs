@@ -19,9 +19,10 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public AudioClip[] music;
 	/// <summary>
-	/// Volume change per second of every fade.
+	/// Volume change per second of the fades of other sources.
 	/// </summary>
 	public float fadeSpeed = 1f;
+	int musicFade;
 
 	void Awake()
 	{
@@ -59,14 +60,35 @@ public class AudioManager : MonoBehaviour
 		Play();
 	}
 
-	public IEnumerator FadeUpCurrentPlaying(float toVolume)
+	/// <summary>
+	/// Takes the music up to the master volume over that many seconds.
+	/// </summary>
+	public IEnumerator FadeUpCurrentPlaying(float seconds)
 	{
-		return FadeVolume(audioSrc, toVolume);
+		return FadeMusic(AppManager.Instance.pprefsMasterVolume, seconds);
 	}
 
-	public IEnumerator FadeDownCurrentPlaying(float toVolume)
+	/// <summary>
+	/// Takes the music to silence over that many seconds (0: at once).
+	/// </summary>
+	public IEnumerator FadeDownCurrentPlaying(float seconds)
 	{
-		return FadeVolume(audioSrc, toVolume);
+		return FadeMusic(0f, seconds);
+	}
+
+	/// <summary>
+	/// A newer fade of the music replaces an older one.
+	/// </summary>
+	IEnumerator FadeMusic(float toVolume, float seconds)
+	{
+		int fade = ++musicFade;
+		float perSecond = Mathf.Abs(toVolume - audioSrc.volume) / seconds;
+
+		while (fade == musicFade && audioSrc.volume != toVolume)
+		{
+			audioSrc.volume = seconds > 0f ? Mathf.MoveTowards(audioSrc.volume, toVolume, perSecond * Time.deltaTime) : toVolume;
+			yield return null;
+		}
 	}
 
 	IEnumerator FadeVolume(AudioSource src, float toVolume)

@@ -117,8 +117,10 @@ public class AppShellTests : GameTest
 		Assert.Equal("04-GameOver", Application.loadedLevelName);
 		Assert.Equal("lose music", AudioManager.Instance.audioSrc.clip.name);
 		Assert.True(AudioManager.Instance.audioSrc.isPlaying);
+		Assert.InRange(AudioManager.Instance.audioSrc.volume, 0.2f, 0.8f);
 		Host.Wait(5.5f);
 		Assert.Equal("04-GameOver", Application.loadedLevelName);
+		Assert.Equal(AppManager.Instance.pprefsMasterVolume, AudioManager.Instance.audioSrc.volume);
 		Host.Wait(2f);
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
 	}

@@ -26,7 +26,7 @@ public class BootTests : GameTest
 		SavedGamesManager.Instance.LoadSaveData();
 		Do("click Play", "wait 0.5");
 
-		Assert.InRange(AudioManager.Instance.audioSrc.volume, 0.1f, 0.9f);
+		Assert.Equal(0f, AudioManager.Instance.audioSrc.volume);
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
 		Assert.False(Screen.showCursor);
 		Assert.Null(SavedGamesManager.Instance.previousGameState);

@@ -53,6 +53,7 @@ public class MenuTests : GameTest
 		ToMenu();
 		Do("click Gallery", "wait 2");
 		Assert.Equal("03-Gallery", Application.loadedLevelName);
+		Assert.Equal(0f, AudioManager.Instance.audioSrc.volume);
 		AudioSource agnes = Named<AudioSource>("AgnesPortrait"), bertie = Named<AudioSource>("BertiePortrait");
 		Do("click AgnesPortrait", "wait 1");
 		Assert.True(agnes.isPlaying);
@@ -69,8 +70,10 @@ public class MenuTests : GameTest
 	public void CreditsReturnToTheMenuAfterTheMusicDelay()
 	{
 		ToMenu();
-		Do("click Credits", "wait 7");
+		Do("click Credits", "wait 2");
 		Assert.Equal("04-GameOver", Application.loadedLevelName);
+		Assert.Equal(0f, AudioManager.Instance.audioSrc.volume);
+		Do("wait 5");
 		Host.Wait(3f);
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
 	}
@@ -89,11 +92,17 @@ public class MenuTests : GameTest
 			voice.clip = new AudioClip("story", 30f);
 			go.AddComponent<PlayAudioButton>().onState = "Paused";
 		});
+		AudioSource music = AudioManager.Instance.audioSrc;
 		Do("click Listen", "wait 1");
 		Assert.True(voice.isPlaying);
-		Assert.Equal(0.05f, AudioManager.Instance.audioSrc.volume, 3);
-		Do("click Listen");
+		Assert.Equal(0f, music.volume);
+		Do("click Listen", "wait 0.2");
 		Assert.False(voice.isPlaying);
 		Assert.Equal("Paused", Named("Listen").GetComponentInChildren<UISprite>().spriteName);
+		Assert.InRange(music.volume, 0.3f, 0.5f);
+		Do("click Listen", "wait 0.5");
+		Assert.Equal(0f, music.volume);
+		Do("click Listen", "wait 0.6");
+		Assert.Equal(AppManager.Instance.pprefsMasterVolume, music.volume);
 	}
 }
