@@ -142,6 +142,7 @@ public static class GameLevels
 		MovieControl mc = screen.AddComponent<MovieControl>();
 		mc.screen = screen.AddComponent<GUITexture>();
 		mc.audioSrc = Source(screen, null);
+		mc.secondsPerPage = 1f;
 
 		app.AddComponent<ScareManager>();
 
@@ -153,7 +154,14 @@ public static class GameLevels
 		OrphanMovie om = new OrphanMovie();
 		om.orphan = orphan;
 		om.name = movie;
-		om.movieTx = Film(orphan + " " + movie + " film", 3f);
+		// Bertie's ghost is drawn as pages, one a second.
+		if (orphan == Flags.Orphan.Bertie && movie == Flags.Movie.Ghost)
+		{
+			om.pages = new System.Collections.Generic.List<Texture> { new Texture("Bertie Ghost page 1"), new Texture("Bertie Ghost page 2"), new Texture("Bertie Ghost page 3") };
+			om.pagesSnd = Clip("Bertie Ghost pages sound", 3f);
+		}
+		else
+			om.movieTx = Film(orphan + " " + movie + " film", 3f);
 		return om;
 	}
 
@@ -247,7 +255,7 @@ public static class GameLevels
 
 		GameObject cam = Obj("PlayerCamera", 0f, 2.5f, 0f, player);
 		cam.AddComponent<Camera>();
-		cam.AddComponent<CameraTargetingControl>().tagsOfInterest = new string[] { "Door", "Gate", "Prop" };
+		cam.AddComponent<CameraTargetingControl>().tagsOfInterest = new string[] { "Door", "Window", "Gate", "Prop" };
 
 		ArmControl arms = Obj("Arms", 0f, 2f, 0.3f, player).AddComponent<ArmControl>();
 		arms.femaleArm = Obj("FemaleArm", 0f, 2f, 0.3f, arms.gameObject);

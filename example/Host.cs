@@ -39,11 +39,17 @@ public static class Host
 				else
 					Console.WriteLine("[host] move needs X Y Z and a player");
 				break;
+			case "look":
+				GameObject seen = Named(arg);
+				CameraTargetingControl eye = PlayerManagerMk2.Instance ? PlayerManagerMk2.Instance.GetComponentInChildren<CameraTargetingControl>() : null;
+				if (seen && eye)
+					eye.transform.rotation = Quaternion.LookRotation(seen.transform.position - eye.transform.position);
+				break;
 			case "interact":
 				GameObject target = Named(arg);
 				// The kit interacts with what its ray hits, so only through an enabled collider.
 				vp_Interactable thing = target && target.collider && target.collider.enabled ? target.GetComponent<vp_Interactable>() : null;
-				if (thing && PlayerManagerMk2.Instance)
+				if (thing && thing.enabled && PlayerManagerMk2.Instance)
 					Console.WriteLine("[interact] " + arg + (thing.TryInteract(PlayerManagerMk2.Instance.GetComponent<vp_FPPlayerEventHandler>()) ? "" : " (nothing happens)"));
 				else if (target)
 					Console.WriteLine("[host] nothing to interact with on " + arg);

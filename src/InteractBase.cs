@@ -40,6 +40,7 @@ public class InteractBase : InGameEventsBase
 	/// </summary>
 	public virtual void Interact()
 	{
+		OnStartEvent();
 	}
 
 	/// <summary>
@@ -47,5 +48,6 @@ public class InteractBase : InGameEventsBase
 	/// </summary>
 	public virtual void InteractOff()
 	{
+		OnFinishEvent();
 	}
 }

@@ -27,6 +27,14 @@ public class LightSwitchControl : DoorBase {
 	}
 	
 	/// <summary>
+	/// The player's interact flips the switch rather than swinging it like a door.
+	/// </summary>
+	public override bool TryInteract(vp_FPPlayerEventHandler player) {
+		SwitchSwitch();
+		return true;
+	}
+	
+	/// <summary>
 	/// Toggles between the two preset angles and plays the click each time, so repeated presses
 	/// alternate on/off.
 	/// </summary>

@@ -1,7 +1,8 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// An orphan's film, as the film player finds it.
+/// An orphan's film, as the film player finds it: a MovieTexture, or else pages and their sound.
 /// </summary>
 [System.Serializable]
 public class OrphanMovie
@@ -9,6 +10,8 @@ public class OrphanMovie
 	public Flags.Orphan orphan;
 	public Flags.Movie name;
 	public MovieTexture movieTx;
+	public List<Texture> pages;
+	public AudioClip pagesSnd;
 }
 
 /// <summary>
@@ -48,7 +51,10 @@ public class MovieManagerMk2 : MonoBehaviour
 				if (PlayerManagerMk2.Instance)
 					PlayerManagerMk2.Instance.fullscreen = true;
 
-				screen.SetupAndPlay(om.movieTx);
+				if (om.movieTx)
+					screen.SetupAndPlay(om.movieTx);
+				else
+					screen.SetupAndPlay(om.pages, om.pagesSnd);
 				return;
 			}
 		}

@@ -99,6 +99,11 @@ public class PlayerManagerMk2 : MonoBehaviour
 		item.transform.localPosition = Vector3.zero;
 		puc.PickedUp();
 
+		if (InGameHelpManager.Instance && InGameHelpManager.Instance.showInGameHelp)
+		{
+			InGameHelpManager.Instance.ShowInteractionHelpText(Flags.InGameHelpTextFlags.Drop);
+		}
+
 		if (GameStateManager.Instance)
 		{
 			GameStateManager.Instance.DoToyPickedUp(toy, puc.pickupBelongsTo);

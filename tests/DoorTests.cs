@@ -122,22 +122,23 @@ public class DoorTests : GameTest
 	[Fact]
 	public void LightSwitchTogglesItsAngleAndClicks()
 	{
-		ToMenu();
+		ToWorld();
 		LightSwitchControl sw = null;
 		AddScene(() =>
 		{
 			sw = new GameObject("Switch").AddComponent<LightSwitchControl>();
+			sw.gameObject.AddComponent<BoxCollider>();
 			sw.switchSndFx = new AudioClip("click", 0.2f);
 		});
 		Runner.Frame();
 		Assert.Equal(Quaternion.Euler(sw.switchOff), sw.transform.localRotation);
-		sw.SwitchSwitch();
+		Do("interact Switch");
 		Assert.Equal(Quaternion.Euler(sw.switchOn), sw.transform.localRotation);
 		Assert.True(sw.audio.isPlaying);
 		Runner.Run(0.2f);
 		Assert.False(sw.audio.isPlaying);
-		sw.SwitchSwitch();
+		Do("interact Switch", "wait 2");
 		Assert.Equal(Quaternion.Euler(sw.switchOff), sw.transform.localRotation);
-		Assert.True(sw.audio.isPlaying);
+		Assert.False(sw.done);
 	}
 }

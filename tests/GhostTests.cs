@@ -63,7 +63,7 @@ public class GhostTests : GameTest
 		Assert.False(Named<GhostControl>("AgnesGhost").TryInteract(null));
 
 		Do("wait 3", "press Drop", "interact Doll", "interact Doorway");
-		Assert.Equal("Bertie Ghost film", Screen().name);
+		Assert.Equal("Bertie Ghost page 1", Screen().name);
 		Assert.False(Named<GhostControl>("Doorway").TryInteract(null));
 	}
 

@@ -23,16 +23,14 @@ public class HelperTests : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			Assert.Equal(0, AppManager.Instance.pprefsViewedInlineHelp);
-			InGameHelpManager.Instance.ShowInteractionHelpText(Flags.InGameHelpTextFlags.Drop);
-			Runner.Run(2.9f);
+			Do("interact Teddy", "wait 2.9");
 			Assert.Contains(label, GUI.labels);
-			Runner.Run(0.2f);
+			Do("wait 0.2", "press Drop");
 			Assert.DoesNotContain(label, GUI.labels);
 		}
 		Assert.Equal(1, AppManager.Instance.pprefsViewedInlineHelp);
 
-		InGameHelpManager.Instance.ShowInteractionHelpText(Flags.InGameHelpTextFlags.Drop);
-		Runner.Frame();
+		Do("interact Teddy");
 		Assert.DoesNotContain(label, GUI.labels);
 	}
 

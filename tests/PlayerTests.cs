@@ -187,25 +187,26 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void FlipbookShowsEachPageThenHidesAndTellsTheFilmPlayer()
+	public void PageFilmShowsEachPageThenHidesAndTellsTheFilmPlayer()
 	{
-		ToMenu();
+		ToWorld();
 		int ended = 0;
 		MovieManagerMk2.Instance.OnFinishedMovie += () => ended++;
 		MovieControl screen = Named<MovieControl>("MovieScreen");
-		List<Texture> pages = new List<Texture> { new Texture("page 1"), new Texture("page 2") };
 
-		screen.SetupAndPlay(pages, new AudioClip("rustle", 1f));
+		Do("interact Doll", "interact BertieGhost");
 		Assert.True(screen.screen.enabled);
-		Assert.Same(pages[0], screen.screen.texture);
-		Assert.Equal("rustle", screen.audioSrc.clip.name);
+		Assert.True(Pm.fullscreen);
+		Assert.Equal("Bertie Ghost page 1", Film());
+		Assert.Equal("Bertie Ghost pages sound", screen.audioSrc.clip.name);
 		Assert.True(screen.audioSrc.isPlaying);
-		Runner.Run(0.1f);
-		Assert.Same(pages[1], screen.screen.texture);
+		Do("wait 1");
+		Assert.Equal("Bertie Ghost page 2", Film());
 		Assert.Equal(0, ended);
-		Runner.Run(0.1f);
+		Do("wait 2");
 		Assert.False(screen.screen.enabled);
 		Assert.False(screen.audioSrc.isPlaying);
+		Assert.False(Pm.fullscreen);
 		Assert.Equal(1, ended);
 	}
 }

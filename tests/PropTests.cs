@@ -148,6 +148,7 @@ public class PropTests : GameTest
 			ball.audio.playOnAwake = false;
 			JingleBallControl jbc = ball.AddComponent<JingleBallControl>();
 			jbc.puc = ball.AddComponent<PickupControl>();
+			jbc.puc.properToy = Flags.ToyType.JingleBall;
 			jbc.puc.enabled = false;
 			jbc.rollToHere = Obj("BallStop", 4f, 0.25f, 8f).transform;
 			jbc.timer = 2f;
@@ -157,6 +158,8 @@ public class PropTests : GameTest
 			ghost.objectsToCleanUpAfterAction = new GameObject[] { Obj("Cobweb", 0f, 1f, 8f) };
 			ghost.jbc = jbc;
 		});
+		Do("interact JingleBall");
+		Assert.Equal(Flags.ToyType.None, PlayerManagerMk2.Instance.toyHeld);
 		Assert.True(ghost.TryInteract(null));
 		Assert.True(ball.audio.isPlaying);
 		Do("wait 1");
@@ -172,13 +175,15 @@ public class PropTests : GameTest
 	}
 
 	[Fact]
-	public void EventChainRotatesOnceAndAppliesGravityEachTime()
+	public void WindowLookedAtRotatesItsChainOnceAndLookingAwayAppliesGravityEachTime()
 	{
-		ToMenu();
+		ToWorld();
 		InGameEventsBase bell = null, picture = null, lamp = null;
 		AddScene(() =>
 		{
-			bell = Obj("Bell", 0f, 0f, 0f).AddComponent<InGameEventsBase>();
+			bell = Obj("Window", 0f, 2.5f, 3f).AddComponent<WindowControl>();
+			bell.tag = "Window";
+			bell.gameObject.AddComponent<BoxCollider>();
 			picture = Obj("Picture", 0f, 0f, 0f).AddComponent<InGameEventsBase>();
 			picture.onStartAction = new EventAction { objectThatHasEvent = bell, randomRotate = true, randomRotatesAllowed = new Vector3(0f, 1f, 0f) };
 			picture.onFinishAction = new EventAction();
@@ -187,21 +192,21 @@ public class PropTests : GameTest
 			lamp.onStartAction = new EventAction();
 			lamp.onFinishAction = new EventAction { objectThatHasEvent = bell, repeatable = true, applyGravity = true };
 		});
-		bell.OnStartEvent();
+		Do("look Window");
 		Vector3 turned = picture.transform.localEulerAngles;
 		Assert.Equal(0f, turned.x);
 		Assert.Equal(0f, turned.z);
 		Assert.NotEqual(0f, turned.y);
 		Assert.False(lamp.rigidbody.useGravity);
 		picture.transform.localEulerAngles = Vector3.zero;
-		bell.OnStartEvent();
-		Assert.Equal(Vector3.zero, picture.transform.localEulerAngles);
 
 		for (int i = 0; i < 2; i++)
 		{
 			lamp.rigidbody.useGravity = false;
-			bell.OnFinishEvent();
+			Do("look Ground");
 			Assert.True(lamp.rigidbody.useGravity);
+			Do("look Window");
 		}
+		Assert.Equal(Vector3.zero, picture.transform.localEulerAngles);
 	}
 }
