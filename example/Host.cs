@@ -65,12 +65,12 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Runs frames for that many game seconds, telling when a toy is counted.
+	/// Runs frames for that many seconds (real ones, so a paused game waits too), telling when a toy is counted.
 	/// </summary>
 	public static void Wait(float seconds)
 	{
-		float end = Time.time + seconds;
-		while (Time.time < end - 0.0001f && !Runner.quitRequested)
+		float end = Time.realtimeSinceStartup + seconds;
+		while (Time.realtimeSinceStartup < end - 0.0001f && !Runner.quitRequested)
 		{
 			Runner.Frame();
 			int returned = GameStateManager.Instance ? GameStateManager.Instance.totalToysReturned : 0;

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's UnityEngine API (console, simulated time): blank audio clips and sources whose play state follows Time.time.
+// Stand-in for the game engine's UnityEngine API (console, simulated time): blank audio clips and sources whose play state follows real time, not timeScale.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -12,13 +12,13 @@ namespace UnityEngine
 		}
 	}
 
-	// Play position of a clip or film, worked out from Time.time when asked (a struct, so clones copy it).
+	// Play position of a clip or film, worked out from Time.realtimeSinceStartup when asked (a struct, so clones copy it).
 	internal struct Playhead
 	{
 		bool running, paused;
 		float t0, p0, pos;
 
-		float Now { get { return p0 + (Time.time - t0); } }
+		float Now { get { return p0 + (Time.realtimeSinceStartup - t0); } }
 
 		void Tick(float length, bool loop)
 		{
@@ -50,7 +50,7 @@ namespace UnityEngine
 			if (running)
 			{
 				p0 = value;
-				t0 = Time.time;
+				t0 = Time.realtimeSinceStartup;
 			}
 			else
 				pos = value;
@@ -64,7 +64,7 @@ namespace UnityEngine
 				return false;
 			bool fresh = !paused;
 			p0 = pos;
-			t0 = Time.time;
+			t0 = Time.realtimeSinceStartup;
 			running = true;
 			paused = false;
 			return fresh;
@@ -120,7 +120,7 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get { return Usable && ((current != null && head.Running(Length, loop)) || Time.time < oneShotEnd); }
+			get { return Usable && ((current != null && head.Running(Length, loop)) || Time.realtimeSinceStartup < oneShotEnd); }
 		}
 
 		// Resumes after Pause; from stopped starts at `time`; while playing restarts from 0.
@@ -147,7 +147,7 @@ namespace UnityEngine
 		{
 			if (!Usable || c == null)
 				return;
-			oneShotEnd = System.Math.Max(oneShotEnd, Time.time + c.length);
+			oneShotEnd = System.Math.Max(oneShotEnd, Time.realtimeSinceStartup + c.length);
 			startFrame = Time.frameCount;
 			System.Console.WriteLine("[sound] " + c.name + " @ " + gameObject.name);
 		}

@@ -11,7 +11,9 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
-		// Kept only: the runner always steps by Runner.step.
+		// Unscaled: audio and films play on it, and the host counts its waits in it.
+		public static float realtimeSinceStartup { get; internal set; }
+		// Scales time and deltaTime; at 0, FixedUpdate and physics stop, Update and audio go on.
 		public static float timeScale { get; set; } = 1f;
 	}
 

@@ -70,7 +70,7 @@ namespace UnityEngine
 		public RenderTexture(string name) : base(name) { }
 	}
 
-	// A blank film of a given length; play state follows Time.time like an AudioSource.
+	// A blank film of a given length; play state follows real time like an AudioSource.
 	public class MovieTexture : Texture
 	{
 		public AudioClip audioClip;

@@ -20,14 +20,16 @@ namespace UnityEngine
 		internal static List<AsyncOperation> pendingLoads = new List<AsyncOperation>();
 		internal static GameObject creating;
 		static int building;
-		static double clock;
+		static double clock, gameClock;
 
 		// One frame: Start, FixedUpdate, physics, Update, built-in ticks, coroutines, LateUpdate, OnGUI, end of frame.
+		// Game time moves by step * timeScale; while it stands still, FixedUpdate and physics wait.
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Time.time = (float)(clock += step);
-			Time.deltaTime = step;
+			Time.realtimeSinceStartup = (float)(clock += step);
+			Time.deltaTime = step * Time.timeScale;
+			Time.time = (float)(gameClock += Time.deltaTime);
 			Component[] all = components.ToArray();
 			foreach (Component c in all)
 				if (c is MonoBehaviour mb && mb.onEnabled && !mb.started)
@@ -36,8 +38,11 @@ namespace UnityEngine
 					if (mb.hooks[0] != null)
 						Run(mb, mb.hooks[0], null);
 				}
-			Phase(all, 1);
-			Physics.Simulate();
+			if (Time.deltaTime > 0f)
+			{
+				Phase(all, 1);
+				Physics.Simulate();
+			}
 			Phase(all, 2);
 			foreach (Component c in all)
 				if (c.onEnabled)
@@ -89,8 +94,8 @@ namespace UnityEngine
 			Input.presses.Clear();
 			GUI.Reset();
 			building = 0;
-			clock = 0;
-			Time.time = Time.deltaTime = 0f;
+			clock = gameClock = 0;
+			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			quitRequested = false;
