@@ -76,9 +76,13 @@ public class AppManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Game time stands still while paused; listeners pause their own sounds.
+	/// </summary>
 	public void TogglePause()
 	{
 		gamePaused = !gamePaused;
+		Time.timeScale = gamePaused ? 0f : 1f;
 		OnGameTogglePaused = Living(OnGameTogglePaused);
 
 		if (OnGameTogglePaused != null)

@@ -28,6 +28,10 @@ public class MovieManagerMk2 : MonoBehaviour
 
 	public OrphanMovie[] movies;
 	MovieControl screen;
+	/// <summary>
+	/// The film on the screen; null when none plays.
+	/// </summary>
+	OrphanMovie onScreen;
 
 	void Awake()
 	{
@@ -35,6 +39,41 @@ public class MovieManagerMk2 : MonoBehaviour
 		{
 			instance = this;
 		}
+	}
+
+	void Start()
+	{
+		AppManager.Instance.OnGameTogglePaused += TogglePause;
+		UiManager.Instance.OnEndGame += EndGame;
+	}
+
+	/// <summary>
+	/// Pauses and resumes the film with the game. The screen's Update waits meanwhile, as it would
+	/// take the paused film for ended.
+	/// </summary>
+	void TogglePause()
+	{
+		if (onScreen == null)
+			return;
+
+		bool play = !AppManager.Instance.gamePaused;
+
+		if (onScreen.movieTx)
+			screen.TogglePlay(play);
+		else if (play)
+			screen.audioSrc.Play();
+		else
+			screen.audioSrc.Pause();
+
+		screen.enabled = play;
+	}
+
+	/// <summary>
+	/// Leaving the game from the pause menu: the screen takes the paused film for ended.
+	/// </summary>
+	void EndGame()
+	{
+		screen.enabled = true;
 	}
 
 	public void MovieReportIn(MovieControl mc)
@@ -50,6 +89,8 @@ public class MovieManagerMk2 : MonoBehaviour
 			{
 				if (PlayerManagerMk2.Instance)
 					PlayerManagerMk2.Instance.fullscreen = true;
+
+				onScreen = om;
 
 				if (om.movieTx)
 					screen.SetupAndPlay(om.movieTx);
@@ -67,6 +108,8 @@ public class MovieManagerMk2 : MonoBehaviour
 	/// </summary>
 	public void MovieFinished()
 	{
+		onScreen = null;
+
 		if (PlayerManagerMk2.Instance)
 			PlayerManagerMk2.Instance.fullscreen = false;
 

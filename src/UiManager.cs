@@ -33,6 +33,15 @@ public class UiManager : MonoBehaviour
 	void Start()
 	{
 		AppManager.Instance.OnGameTogglePaused += ShowInGameMenu;
+		LevelManager.Instance.LevelStartedLoading += LevelLoading;
+	}
+
+	/// <summary>
+	/// No input while a level loads; LevelControl accepts it again once the new level is in.
+	/// </summary>
+	void LevelLoading()
+	{
+		CheckForUserInput = false;
 	}
 
 	void ShowInGameMenu()
@@ -62,6 +71,7 @@ public class UiManager : MonoBehaviour
 		}
 
 		AppManager.Instance.gamePaused = false;
+		Time.timeScale = 1f;
 		inGameMenu.SetActive(false);
 		BackToMainMenu();
 	}

@@ -35,24 +35,58 @@ public class AppShellTests : GameTest
 	}
 
 	[Fact]
-	public void PauseShowsTheInGameMenuWhichResumesOrEndsTheGame()
+	public void PauseStopsTheGameAndItsFilmUnderTheMenuWhichResumesOrEndsTheGame()
 	{
 		ToWorld();
 		AudioSource ambience = Named<AudioSource>("Ambience");
+		Transform huntsman = Named("Huntsman").transform;
+		GUITexture screen = Named<GUITexture>("MovieScreen");
 		Assert.True(ambience.isPlaying);
-		Do("press Pause");
+		Do("interact Teddy", "interact AgnesGhost", "press Pause");
+		Vector3 at = huntsman.position;
 		Assert.True(AppManager.Instance.gamePaused);
 		Assert.True(UiManager.Instance.inGameMenu.activeSelf);
 		Assert.False(ambience.isPlaying);
-		Do("click Resume");
+		Do("wait 5");
+		Assert.Equal(at, huntsman.position);
+		Assert.True(screen.enabled);
+		Assert.False(((MovieTexture)screen.texture).isPlaying);
+		Do("click Resume", "wait 1");
 		Assert.False(AppManager.Instance.gamePaused);
 		Assert.False(UiManager.Instance.inGameMenu.activeSelf);
 		Assert.True(ambience.isPlaying);
+		Assert.NotEqual(at, huntsman.position);
+		Assert.True(((MovieTexture)screen.texture).isPlaying);
+		Do("wait 2");
+		Assert.False(screen.enabled);
 		Do("press Pause", "click MainMenu");
 		Assert.Contains("AgnesPortrait", PlayerPrefs.GetString("SavedGame"));
 		Host.Wait(1f);
 		Assert.Equal("01-MainMenu", Application.loadedLevelName);
 		Assert.False(AppManager.Instance.gamePaused);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AFilmPausedWhenTheGameIsLeftEndsSoTheNextGamesFilmsRun()
+	{
+		ToWorld();
+		Do("interact Teddy", "interact AgnesGhost", "press Pause", "click MainMenu", "wait 3", "click Play", "wait 4",
+			"interact Teddy", "interact AgnesGhost", "wait 3.1");
+		Assert.False(Named<GUITexture>("MovieScreen").enabled);
+		Assert.False(PlayerManagerMk2.Instance.fullscreen);
+	}
+
+	[Fact]
+	public void PauseIsRefusedWhileALevelLoads()
+	{
+		ToMenu();
+		Do("click Play", "wait 1.5", "press Pause", "wait 3");
+		Assert.Equal("02-World", Application.loadedLevelName);
+		Assert.False(AppManager.Instance.gamePaused);
+		Assert.Equal(1f, Time.timeScale);
+		Do("press Pause");
+		Assert.True(AppManager.Instance.gamePaused);
 	}
 
 	[Fact]
