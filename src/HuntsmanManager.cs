@@ -238,9 +238,8 @@ public class HuntsmanManager : MonoBehaviour
 	private Transform FindMazeHidingSpot(){
 		
 		// Returns the first nav point whose lowercased name contains "hide", or null. It searches
-		// navPts, which ReturnRandomPt shrinks, so it can miss a point that has already been
-		// drawn.
-		foreach (GameObject go in navPts){
+		// every tagged nav point, as ReturnRandomPt takes drawn points out of navPts.
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag(navPtTag)){
 			if(go.name.ToLower().Contains("hide")){
 				return go.transform;
 			}
@@ -251,10 +250,9 @@ public class HuntsmanManager : MonoBehaviour
 	
 	public Transform FindGrave(Flags.Orphan oname){
 		
-		foreach (GameObject go in navPts){
-			// The name is lowercased but the enum text is not, so only enum names written in lower
-			// case can match.
-			if(go.name.ToLower().Contains(oname.ToString())){
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag(navPtTag)){
+			// Both names are compared in lower case.
+			if(go.name.ToLower().Contains(oname.ToString().ToLower())){
 				return go.transform;
 			}
 		}

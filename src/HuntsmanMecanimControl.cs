@@ -29,6 +29,7 @@ public class HuntsmanMecanimControl : MonoBehaviour
 	public AudioClip disappearingSndFx;
 	
 	private Transform me; // local
+	private bool environPausedByGame, tickingPausedByGame;
 
 	// Nav Agent and Mesh 
 	public NavMeshAgent agent;
@@ -253,9 +254,8 @@ public class HuntsmanMecanimControl : MonoBehaviour
 				PlayBreathingSndFx();
 				PlayTicking();
 				HuntsmanManager.Instance.ignorePlayer = false;
-				// Started by name-less call, so StopCoroutine("DelayEndWaitingToZapPlayer") in
-				// StopDelayEndWaitingToZapPlayer cannot stop this instance.
-				StartCoroutine(DelayEndWaitingToZapPlayer());
+				// Started by name, so StopDelayEndWaitingToZapPlayer can stop it.
+				StartCoroutine("DelayEndWaitingToZapPlayer");
 				break;
 		}
 	}
@@ -298,6 +298,8 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		{
 			HuntsmanManager.Instance.ACTION = Flags.HuntsmanState.WaitingToZapPlayer;
 			DoAction();
+			// the timer below ends this wait, not the longer one DoAction started
+			StopDelayEndWaitingToZapPlayer();
 			
 			// after x seconds -- head back to hiding
 			StartCoroutine(DelayReturnHiding());
@@ -314,22 +316,30 @@ public class HuntsmanMecanimControl : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Toggles by current play state, so a source that was already stopped starts playing on pause.
+	/// Toggles by current play state; only a source that the pause caught playing plays again.
 	/// </summary>
 	public void TogglePause()
 	{
 		if(environSndSrc.isPlaying)
+		{
 			environSndSrc.Pause();
-		else
+			environPausedByGame = true;
+		}
+		else if(environPausedByGame)
+		{
 			environSndSrc.Play();
+			environPausedByGame = false;
+		}
 		
 		if(ticking.isPlaying)
 		{
 			PauseTicking();
+			tickingPausedByGame = true;
 		}
-		else
+		else if(tickingPausedByGame)
 		{
 			PlayTicking();
+			tickingPausedByGame = false;
 		}
 	}
 
@@ -406,7 +416,7 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		// itself.
 		if(doingMagic == true) return; // is in middle of drop off
 		
-		StartCoroutine(WaitAroundForPlayerToReAppear());
+		StartCoroutine("WaitAroundForPlayerToReAppear");
 	}
 	
 	public void StopAWandering()
@@ -571,6 +581,7 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		if(agent.enabled == true)
 			agent.Stop();
 		
+		StopCoroutine("IncreaseMecanimFloat");
 		anim.SetFloat("Walking", 0);
 	}
 
@@ -697,9 +708,9 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		
 		HuntsmanManager.Instance.ACTION = Flags.HuntsmanState.WaitingToZapPlayer;
 		DoAction();
+		// This sequence ends the wait itself, so the 30 s timer DoAction started is stopped.
+		StopDelayEndWaitingToZapPlayer();
 		
-		// Total time from waiting start to the poof is 34 s, longer than the 30 s wait timer
-		// started by DoAction.
 		yield return new WaitForSeconds(34); // switch to poof
 		
 		Transform thePoof = Instantiate(poof, transform.position, Quaternion.identity) as Transform;
@@ -829,8 +840,7 @@ public class HuntsmanMecanimControl : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Both counters are stopped by name first, but they are started with IEnumerator calls, so
-	/// StopCoroutine by string does not reach them.
+	/// Both counters are started by name, so the stops first end any counter still running.
 	/// </summary>
 	private void StartIncrementor(string dir, string floatName)
 	{
@@ -840,11 +850,11 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		switch(dir)
 		{
 			case "<":
-				StartCoroutine(DecreaseMecanimFloat(floatName));
+				StartCoroutine("DecreaseMecanimFloat", floatName);
 				break;
 				
 			case ">":
-				StartCoroutine(IncreaseMecanimFloat(floatName));
+				StartCoroutine("IncreaseMecanimFloat", floatName);
 				break;
 		}
 	}

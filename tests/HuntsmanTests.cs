@@ -17,14 +17,16 @@ public class HuntsmanTests : GameTest
 		for (int i = 0; i < 3; i++)
 			drawn.Add(HuntsmanManager.Instance.ReturnRandomPt(false));
 		Assert.Equal(3, drawn.Count);
+		Assert.Same(Named("HideSpot").transform, HuntsmanManager.Instance.ReturnHidingSpot());
 
-		GameObject late = Obj("NavPt3", -40f, null, 1f, 10f);
+		GameObject late = Obj("AgnesNavPt", -40f, null, 1f, 10f);
 		late.tag = "HuntsmanNavPt";
 		drawn.Clear();
 		for (int i = 0; i < 4; i++)
 			drawn.Add(HuntsmanManager.Instance.ReturnRandomPt(false));
 		Assert.Equal(4, drawn.Count);
 		Assert.Contains(late, drawn);
+		Assert.Same(late.transform, HuntsmanManager.Instance.FindGrave(Flags.Orphan.Agnes));
 	}
 
 	[Fact]
@@ -50,6 +52,13 @@ public class HuntsmanTests : GameTest
 		for (int i = 0; i < 3; i++)
 			Do("move 0 0.9 10", "move 10 0.9 10");
 		Assert.InRange(voice.time, 0.5f, 1f);
+
+		Do("wait 37");
+		Assert.True(Huntsman().doingMagic);
+		Assert.Equal(Flags.HuntsmanState.WaitingToZapPlayer, HuntsmanManager.Instance.ACTION);
+		Do("wait 8");
+		Assert.False(Huntsman().doingMagic);
+		Assert.Equal(Flags.HuntsmanState.Crouch, HuntsmanManager.Instance.ACTION);
 	}
 
 	[Fact]
@@ -68,6 +77,56 @@ public class HuntsmanTests : GameTest
 		Assert.InRange(Vector3.Distance(h.transform.position, HuntsmanManager.Instance.wanderToPt.position), 0.9f, 1f);
 		Assert.True(h.hhc.healthZapperTrigger.activeSelf);
 		Assert.True(HuntsmanManager.Instance.idleZapping);
+	}
+
+	[Fact]
+	public void EachWaitToZapAtAPointLastsItsTenSeconds()
+	{
+		ToWorld();
+		Do("interact Teddy");
+		float waitFrom = -1f;
+		for (int i = 0; i < 3000; i++)
+		{
+			Runner.Frame();
+			bool waiting = HuntsmanManager.Instance.ACTION == Flags.HuntsmanState.WaitingToZapPlayer;
+			if (waiting && waitFrom < 0f)
+				waitFrom = Time.time;
+			else if (!waiting && waitFrom >= 0f)
+			{
+				Assert.InRange(Time.time - waitFrom, 9.9f, 10.1f);
+				waitFrom = -1f;
+			}
+		}
+	}
+
+	[Fact]
+	public void StoppedTimersNoLongerEndTheWaitToZap()
+	{
+		ToWorld();
+		HuntsmanMecanimControl h = Huntsman();
+
+		h.StartZapping();
+		h.StartAWandering();
+		h.StopAWandering();
+		h.StopDelayEndWaitingToZapPlayer();
+		Runner.Run(31f);
+		Assert.Equal(Flags.HuntsmanState.WaitingToZapPlayer, HuntsmanManager.Instance.ACTION);
+	}
+
+	[Fact]
+	public void WalkingRisesOnceAtATimeAndIdleHoldsItAtZero()
+	{
+		ToWorld();
+		HuntsmanMecanimControl h = Huntsman();
+		Animator anim = h.GetComponent<Animator>();
+
+		h.Walk();
+		h.WalkForNavigation();
+		Runner.Run(0.2f);
+		Assert.InRange(anim.GetFloat("Walking"), 0.15f, 0.25f);
+		h.Idle();
+		Runner.Run(0.5f);
+		Assert.Equal(0f, anim.GetFloat("Walking"));
 	}
 
 	[Fact]
@@ -178,11 +237,19 @@ public class HuntsmanTests : GameTest
 		ToWorld();
 		HuntsmanMecanimControl h = Huntsman();
 		Assert.True(h.environSndSrc.isPlaying && h.ticking.isPlaying);
+		AppManager.Instance.TogglePause();
+		Assert.False(h.environSndSrc.isPlaying || h.ticking.isPlaying);
+		AppManager.Instance.TogglePause();
+		Assert.True(h.environSndSrc.isPlaying && h.ticking.isPlaying);
 
 		AppManager.Instance.GAMEOVER = true;
 		Runner.Run(0.2f);
 		Assert.InRange(h.environSndSrc.volume, 0.25f, 0.35f);
 		Runner.Run(0.4f);
+		Assert.False(h.environSndSrc.isPlaying || h.ticking.isPlaying);
+		AppManager.Instance.TogglePause();
+		Assert.False(h.environSndSrc.isPlaying || h.ticking.isPlaying);
+		AppManager.Instance.TogglePause();
 		Assert.False(h.environSndSrc.isPlaying || h.ticking.isPlaying);
 	}
 }
