@@ -25,8 +25,9 @@ public class CSBase : MonoBehaviour
 	{
 		int idx = 0;
 
+		// The same quadrant again gives -1, and the callers leave everything as it is.
 		if ( n == quadrantPlayerIsIn )
-			idx = -1;
+			return -1;
 
 		// Looks up the previous quadrant, so this must run before quadrantPlayerIsIn is
 		// overwritten below.

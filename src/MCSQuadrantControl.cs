@@ -47,10 +47,11 @@ public class MCSQuadrantControl : MonoBehaviour {
 		//(because we don't want to fuck the room up you porr...)
 		foreach( MCSNode node in myNodes ) {
 			// Nodes are matched by name, not by reference. After a RemoveAt the next entry shifts
-			// into index n and is not checked on this pass.
+			// into index n, so n steps back to check it too.
 			for( int n = 0; n < partnerQuadrantNodes.Count; n++ ) {
 				if( node.name == partnerQuadrantNodes[n].name ) {
 					partnerQuadrantNodes.RemoveAt(n);	
+					n--;
 				}
 			}
 		}

@@ -40,11 +40,10 @@ public class OCSManager : CSBase
 		OCSQuadrantControl q = (OCSQuadrantControl) quadrants[idx];
 		
 		if(q.onPlayerLeftTurnOff){
-			// Stopping by name does not stop a coroutine started through an IEnumerator, so
-			// several 3 second timers can overlap.
+			// The timer is started by name, so this stop ends the one of an earlier leave.
 			StopCoroutine("PlayerhasLeftAreaDisableAll");
 			playerHasLeftTheArea = true;
-			StartCoroutine(PlayerhasLeftAreaDisableAll(q));
+			StartCoroutine("PlayerhasLeftAreaDisableAll", q);
 		}
 		
 	}
@@ -62,9 +61,9 @@ public class OCSManager : CSBase
 	public void ChangeQuadrant(string n) 
 	{
 		int idx = CheckQuadrant(n, typeof (OCSQuadrantControl));
-		if (idx == -1) return;
-		
+		// Cleared before the same-quadrant return too, so stepping back in keeps the quadrant shown.
 		playerHasLeftTheArea = false;
+		if (idx == -1) return;
 		
 		OCSQuadrantControl oldQ = (OCSQuadrantControl) quadrants[ReturnIdxOfMatchingQuadrant(quadrantPlayerIsIn, typeof(OCSQuadrantControl))];
 		OCSQuadrantControl newQ = (OCSQuadrantControl) quadrants[idx];

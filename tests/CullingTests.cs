@@ -41,6 +41,8 @@ public class CullingTests : GameTest
 
 		Do("move 50 0.9 0", "move 100 0.9 0", "wait 1", "move 0 0.9 0", "wait 3");
 		Assert.True(hall.enabled);
+		Do("move 50 0.9 0", "move 100 0.9 0", "wait 1", "move 50 0.9 0", "wait 3");
+		Assert.True(hall.enabled);
 
 		Do("move 50 0.9 0", "move 100 0.9 0", "wait 2.9");
 		Assert.True(hall.enabled);
