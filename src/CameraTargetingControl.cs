@@ -34,6 +34,8 @@ public class CameraTargetingControl : MonoBehaviour
 		{
 			RaycastHit hit;
 			Ray ray = new Ray(camT.position, camT.forward);
+			// A ray that hits nothing is looking away too.
+			hittingItemOfInterest = false;
 			
 			if (Physics.Raycast(ray, out hit, targetingRayLength))
 			{
@@ -45,6 +47,13 @@ public class CameraTargetingControl : MonoBehaviour
 					{
 						isHit = true;
 					}
+				}
+
+				// Another target in view counts as looking away from the old one for this frame, so it
+				// is turned off and the new one is taken on the next.
+				if ((tellHitToHiLight || tellHitToInteract) && targetTransform != hit.collider.transform)
+				{
+					isHit = false;
 				}
 
 				// The flags are set here and cleared only once the player looks away, so a target

@@ -144,7 +144,7 @@ public class GameStateManager : MonoBehaviour
 	{
 		AppManager.Instance.endGameState = Flags.EndGame.Win;
 		//kill any ghost warnings that may be playing
-		StopCoroutine("StartPlayingWarningVideos");
+		StopAllCoroutines();
 		
 		//activate the win music
 		AppManager.Instance.GAMEOVER = true;

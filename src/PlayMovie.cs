@@ -21,7 +21,8 @@ public class PlayMovie : MonoBehaviour {
 	
 	void PlayTheMovie()
 	{
-		audio.volume = AppManager.Instance.pprefsMasterVolume;
+		if(AppManager.Instance)
+			audio.volume = AppManager.Instance.pprefsMasterVolume;
 		audio.Play();
 		movTexture.Play();
 		StartCoroutine(WaitForMovie());

@@ -162,6 +162,12 @@ public class AppShellTests : GameTest
 	[Fact]
 	public void TheLoseMoviePlaysItsFilmThenLoadsGameOver()
 	{
+		// The film's level started alone, with no AppManager ever made in this process.
+		typeof(AppManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Application.LoadLevel("05-LoseMovie");
+		Runner.Run(0.1f);
+		Assert.True(Named<PlayMovie>("LoseMovieControl").movTexture.isPlaying);
+
 		ToMenu();
 		LevelManager.Instance.LoadLevelNow(Flags.Levels.LoseMovie);
 		Host.Wait(2f);

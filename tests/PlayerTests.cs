@@ -11,6 +11,7 @@ public class PlayerTests : GameTest
 		void Interact() { said.Add("Interact"); }
 		void InteractOff() { said.Add("InteractOff"); }
 		void HiLight() { said.Add("HiLight"); }
+		void HiLightOff() { said.Add("HiLightOff"); }
 	}
 
 	static PlayerManagerMk2 Pm { get { return PlayerManagerMk2.Instance; } }
@@ -65,6 +66,8 @@ public class PlayerTests : GameTest
 
 		Do("wait 3", "click Play", "wait 4", "interact Teddy", "move 20 0.9 10", "press Drop", "wait 3",
 			"interact Doll", "move 20 0.9 -10", "press Drop", "wait 1");
+		Assert.Equal("Agnes Warning film", Film());
+		Do("move 30 0.9 30", "wait 1.5");
 		Assert.Equal("Agnes Warning film", Film());
 	}
 
@@ -175,6 +178,15 @@ public class PlayerTests : GameTest
 		Runner.Run(0.1f);
 		Assert.Equal(5, prop.said.FindAll(s => s == "HiLight").Count);
 		Assert.Single(prop.said.FindAll(s => s == "Interact"));
+
+		Named("Player").transform.eulerAngles = Vector3.zero;
+		Runner.Run(0.1f);
+		Assert.Equal(new[] { "HiLightOff", "InteractOff" }, prop.said.GetRange(6, prop.said.Count - 6));
+		Assert.Equal(new[] { "Interact", "InteractOff", "Interact" }, door.said);
+
+		Named("Player").transform.eulerAngles = new Vector3(0f, 180f, 0f);
+		Runner.Run(0.1f);
+		Assert.Equal(new[] { "Interact", "InteractOff", "Interact", "InteractOff" }, door.said);
 	}
 
 	static Heard Thing(string tag, float x, float z)
