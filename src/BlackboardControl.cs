@@ -60,7 +60,7 @@ public class BlackboardControl : MonoBehaviour
 
 	/// <summary>
 	/// Only acts while writing is under way; it cuts off the sound, every pending coroutine and the
-	/// text all at once.
+	/// text all at once, and the next set starts from its beginning.
 	/// </summary>
 	void TogglePause()
 	{
@@ -73,6 +73,9 @@ public class BlackboardControl : MonoBehaviour
 		StopAllCoroutines();
 		ClearBoard();
 		playing = false;
+		charIdx = lineIdx = lineSetIdx = 0;
+		lineBeingWritten = string.Empty;
+		TextFadedOut -= StartNextLineSet;
 	}
 
 	void ShowGhostWriting()
@@ -84,6 +87,10 @@ public class BlackboardControl : MonoBehaviour
 		}
 
 		playing = true;
+
+		// ends the last set's fade, which would otherwise clear this one
+		StopAllCoroutines();
+		ClearBoard();
 
 		//randomly pick a set
 		currentSet = blackboardTextSets[Random.Range(0,blackboardTextSets.Length)];
@@ -247,7 +254,7 @@ public class BlackboardControl : MonoBehaviour
 		yield return new WaitForSeconds (fadingSpeed);
 		StartCoroutine (ClearBoardFading());
 		// playing is cleared as the fade starts, so a new set can begin while the old text is
-		// still fading.
+		// still fading; it ends that fade.
 		playing = false;
 	}
 

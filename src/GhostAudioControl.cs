@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays its clip once, the first time the player enters. Because done is set on entry,
-/// OnTriggerExit returns straight away from then on.
+/// Plays its clip once, the first time the player enters. Leaving stops or fades only a looping
+/// clip of its own that is still the one playing; a one-shot clip plays on.
 /// </summary>
 public class GhostAudioControl : SaveBase
 {
@@ -39,7 +39,7 @@ public class GhostAudioControl : SaveBase
 
 	void OnTriggerExit(Collider other)
 	{
-		if (done)
+		if (!loop || SndFxManager.Instance.audioSrc.clip != ghostClip)
 		{
 			return;
 		}

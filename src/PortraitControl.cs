@@ -151,9 +151,10 @@ public class PortraitControl : MonoBehaviour {
 		}
 		else
 		{
-			// With nothing playing, a playat within half a second of the end counts as finished.
-			// E.g. a 30 s clip stopped at 29.6 s rewinds to 0 and starts the wait.
-			if(playat >= (totalPlayTime-.5f))
+			// With nothing playing, once a recording has been loaded, a playat within half a second
+			// of its end counts as finished. E.g. a 30 s clip stopped at 29.6 s rewinds to 0 and
+			// starts the wait.
+			if(totalPlayTime > 0f && playat >= (totalPlayTime-.5f))
 			{
 				playat = 0f;
 				waiting = true;
@@ -171,6 +172,7 @@ public class PortraitControl : MonoBehaviour {
 		audioFading = false;
 		// Removes the handler added in FadeOutAudio.
 		AudioManager.Instance.FadeOutAudioChannelComplete -= new AudioManager.CallbackHandler(FadeOutDone);
+		Destroy(sndFile);
 		sndFile = null;
 		isSndPlaying = false;
 	}

@@ -195,7 +195,7 @@ public class PortraitControlMk2 : vp_Interactable {
 			}
 		}
 		else
-			HardStopAudio();
+			CleanUp();
 				
 	}
 	

@@ -112,11 +112,14 @@ public class GhostTests : GameTest
 		Do("move -10 0.9 0", "wait 3");
 		Assert.Equal("Wail", sfx.clip.name);
 		Assert.True(sfx.loop && sfx.isPlaying);
+		Do("move 0 0.9 0");
+		Assert.False(sfx.isPlaying);
 	}
 
 	[Fact]
 	public void BlackboardWritesLineByLineThenFadesAndClears()
 	{
+		ToMenu();
 		TextMesh[] lines = new TextMesh[2];
 		AddScene(() =>
 		{
@@ -161,6 +164,18 @@ public class GhostTests : GameTest
 		board.SendMessage("ShowGhostWriting");
 		Runner.Run(0.1f);
 		Assert.Equal("A", lines[0].text);
+
+		AppManager.Instance.TogglePause();
+		AppManager.Instance.TogglePause();
+		Assert.Equal("", lines[0].text);
+		board.SendMessage("ShowGhostWriting");
+		Runner.Run(0.1f);
+		Assert.Equal("A", lines[0].text);
+		Runner.Run(2.6f);
+		board.SendMessage("ShowGhostWriting");
+		Runner.Run(0.9f);
+		Assert.Equal("AB", lines[0].text);
+		Assert.Equal("C", lines[1].text);
 	}
 
 	[Fact]
@@ -217,6 +232,7 @@ public class GhostTests : GameTest
 	{
 		ToWorld();
 
+		Named("AgnesPortrait").SendMessage("HardStopAudio");
 		Do("move 45 0.9 3", "interact AgnesPortrait", "wait 2");
 		Assert.NotNull(Playing("agnes(Clone)"));
 		Do("move 45 0.9 20", "wait 1.5");
@@ -257,6 +273,7 @@ public class GhostTests : GameTest
 		ToWorld();
 		AddScene(() => Obj("Painting").AddComponent<PortraitControl>().orphan = Flags.Orphan.Agnes);
 		PortraitControl p = Named<PortraitControl>("Painting");
+		p.HiLight();
 		Input.PressButton("Torch Toggle");
 		Runner.Frame();
 		Assert.True(PlayerManagerMk2.Instance.isTorchOn);
