@@ -42,9 +42,10 @@ public class EntranceDoorControl : DoorBase
 			SndFxManager.Instance.SendToPositionAndPlayClip(transform.position, SndFxManager.Instance.EntranceOpenSnd);
 		}
 
-		//start the auto close delay
+		//start the auto close delay (by name, so the stop ends an earlier one)
 		StopCoroutine ("DelayToAutoClose");
-		StartCoroutine( DelayToAutoClose() );
+		if (autoClose)
+			StartCoroutine ("DelayToAutoClose");
 	}
 
 	protected override void PlayCloseSound()

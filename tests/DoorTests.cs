@@ -98,6 +98,10 @@ public class DoorTests : GameTest
 		Do("wait 1.5");
 		Assert.Equal(0f, Y("FrontDoor"), 2);
 		Assert.False(Named<DoorBase>("FrontDoor").done);
+
+		Named<EntranceDoorControl>("FrontDoor").autoClose = false;
+		Do("interact FrontDoor", "wait 8");
+		Assert.Equal(90f, Y("FrontDoor"), 2);
 	}
 
 	[Fact]
