@@ -11,6 +11,7 @@ public class BgAudioControl : MonoBehaviour {
 	public float cellarVolume = 0.35f;
 	
 	private float baseVolume = 1f;
+	private bool pausedByGame;
 	
 	
 	void Start () {
@@ -24,10 +25,13 @@ public class BgAudioControl : MonoBehaviour {
 	
 	//-------------------------------------------
 	public void TogglePause(){
+		// Only a loop the pause caught playing plays again.
 		if( audio.isPlaying ){
 			audio.Pause ();
-		} else {
+			pausedByGame = true;
+		} else if( pausedByGame ){
 			audio.Play ();
+			pausedByGame = false;
 		}		
 	}
 		

@@ -66,6 +66,8 @@ public class GalleryPortraitButton : MonoBehaviour {
 			if(pb.gameObject.audio.isPlaying)
 			{
 				pb.gameObject.audio.Pause();
+				pb.paused = true;
+				pb.sprite.spriteName = pb.onState;
 			}
 		}
 	}

@@ -76,9 +76,9 @@ public class InGameHelpManager : UiBase
                 showText = true;
                 helpItems[i].maxShowMsgCount--;
 
-                // Each call starts its own hide timer, so an earlier timer can hide a newer
-                // message before its own delay ends.
-                StartCoroutine(StartDelay(helpItems[i].displayDelay));
+                // The hide timer is started by name, so a newer message ends the earlier timer.
+                StopCoroutine("StartDelay");
+                StartCoroutine("StartDelay", helpItems[i].displayDelay);
                 CheckAllInlineHelpsShown();
                 return;//found the help msg
             }
@@ -92,7 +92,8 @@ public class InGameHelpManager : UiBase
         rect = this.defaultScreenPositionOfTxt;
 
         showText = true;
-        StartCoroutine(StartDelay(2f));
+        StopCoroutine("StartDelay");
+        StartCoroutine("StartDelay", 2f);
 
     }
 

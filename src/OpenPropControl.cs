@@ -39,16 +39,16 @@ public class OpenPropControl : vp_Interactable {
 			opened = false;
 		}
 		//start Bool reseting...
-		StartCoroutine( ResetFlag() );
+		StartCoroutine( ResetFlag( opened ) );
 		return true;
     }
 	
 	/// <summary>
-	/// After 0.1 s it clears whichever bool was just set, so the same trigger can fire again later.
+	/// After 0.1 s it clears the bool its own interact set, so the same trigger can fire again later.
 	/// </summary>
-	IEnumerator ResetFlag() {
+	IEnumerator ResetFlag( bool wasOpened ) {
 		yield return new WaitForSeconds(0.1f); //min amount of time animator insists on KEEPING the bool true...
-		if( opened ) {
+		if( wasOpened ) {
 			anim.SetBool("Open", false);
 		} else {
 			anim.SetBool("Close", false);

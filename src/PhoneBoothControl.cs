@@ -9,6 +9,7 @@ public class PhoneBoothControl : SaveBase {
     public AudioSource audioSrc;
     public AudioClip ring;
 	private bool ringing;
+	private bool pausedByGame;
     public Renderer glass;
     public bool prettyShader;
 	public float delayToStopRinging = 6f;
@@ -66,13 +67,16 @@ public class PhoneBoothControl : SaveBase {
     }
 	
 	/// <summary>
-	/// Each call flips play/pause, so it relies on the pause event arriving in pause/resume pairs.
+	/// Each call flips play/pause, so it relies on the pause event arriving in pause/resume pairs;
+	/// only a ring the pause caught playing plays again.
 	/// </summary>
 	void TogglePause() {
 		if( audioSrc.isPlaying ) {
 			audioSrc.Pause();	
-		} else {
+			pausedByGame = true;
+		} else if( pausedByGame ) {
 			audioSrc.Play();
+			pausedByGame = false;
 		}
 	}
 	

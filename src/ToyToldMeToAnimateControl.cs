@@ -16,14 +16,15 @@ public class ToyToldMeToAnimateControl : SaveBase {
 		if(done)
 			return;
 		
-		// The gag plays howManyTimesToPlayGag + 1 times. With 1, the first call plays and counts,
-		// and the second still plays, sets done and disables the Animator.
+		// The gag plays howManyTimesToPlayGag times. With 1, the first call plays and counts,
+		// and the second only sets done and disables the Animator.
 		if(gagPlayedCount >= howManyTimesToPlayGag)
 		{
 			done = true;
 			SaveState();
 			
 			anim.enabled = false;
+			return;
 		}
 		else
 		{
