@@ -168,7 +168,9 @@ public class PortraitControlMk2 : vp_Interactable {
 	void CleanUp()
 	{
 		detectDistance = false;
-		GameStateManager.Instance.portraitCurrentlyPlaying = null;
+		// A portrait that took over while this one faded stays the one playing.
+		if(GameStateManager.Instance.portraitCurrentlyPlaying == gameObject)
+			GameStateManager.Instance.portraitCurrentlyPlaying = null;
 		PlayerManagerMk2.Instance.portraitSwitchInUse = false;
 	}
 

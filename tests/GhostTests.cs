@@ -262,6 +262,7 @@ public class GhostTests : GameTest
 		Do("wait 1.5");
 		Assert.Null(Named("agnes(Clone)"));
 		Assert.NotNull(Playing("bertie(Clone)"));
+		Assert.Same(Named("BertiePortrait"), GameStateManager.Instance.portraitCurrentlyPlaying);
 
 		Do("move 47 0.9 7.5", "wait 1.5");
 		Assert.Null(Named("bertie(Clone)"));
