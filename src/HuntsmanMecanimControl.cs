@@ -734,7 +734,8 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		anim.SetBool("Drop", false);
 		thePoof.SendMessage("StopEmitting");
 		
-		MoveToNewHidingSpot();
+		// ends the wait begun above as its timer would have: zappers off, then to a crouch point
+		HuntsmanManager.Instance.HideInRoom();
 	}
 	
 	public void MoveToNewHidingSpot()

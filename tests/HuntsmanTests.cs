@@ -59,6 +59,11 @@ public class HuntsmanTests : GameTest
 		Do("wait 8");
 		Assert.False(Huntsman().doingMagic);
 		Assert.Equal(Flags.HuntsmanState.Crouch, HuntsmanManager.Instance.ACTION);
+
+		Vector3 at = Huntsman().transform.position;
+		PlayerManagerMk2.Instance.transform.position = at;
+		Do("wait 3");
+		Assert.Equal(100f, PlayerManagerMk2.Instance.health);
 	}
 
 	[Fact]
