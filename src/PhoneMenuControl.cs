@@ -155,8 +155,7 @@ public class PhoneMenuControl : MonoBehaviour {
 	void LoadLevel() {
         //just stop everything and go.
         AudioManager.Instance.StopAudioSequence();
-		// Loads level index 1.
-		LevelManager.Instance.LoadLevelNow(1);
+		LevelManager.Instance.LoadLevelNow(Flags.Levels.World);
 	}
 	
 	void DoPlayBtn() {
