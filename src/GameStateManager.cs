@@ -148,8 +148,8 @@ public class GameStateManager : MonoBehaviour
 		
 		//activate the win music
 		AppManager.Instance.GAMEOVER = true;
-		AudioClip introMusicAC = AudioManager.Instance.ReturnMusic(Flags.MusicType.GameOverWin);
-		AudioManager.Instance.LoadClipReadyToPlay(introMusicAC, false);
+		AudioClip winMusicAC = AudioManager.Instance.ReturnMusic(Flags.MusicType.GameOverWin);
+		AudioManager.Instance.LoadClipReadyToPlay(winMusicAC, false);
 		AudioManager.Instance.audioSrc.volume = AppManager.Instance.pprefsMasterVolume;
 		AudioManager.Instance.Play();
 

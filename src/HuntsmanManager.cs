@@ -67,13 +67,13 @@ public class HuntsmanManager : MonoBehaviour
 		
 		// Points are gathered once here; objects tagged later only join when a list empties and is
 		// refilled.
-		GameObject[]  navPtsToGrab = GameObject.FindGameObjectsWithTag(appearancePtTag);
-		foreach (GameObject n in navPtsToGrab){
+		GameObject[]  ptsToGrab = GameObject.FindGameObjectsWithTag(appearancePtTag);
+		foreach (GameObject n in ptsToGrab){
 				appearancePts.Add(n);
 		}
 		
-		navPtsToGrab = GameObject.FindGameObjectsWithTag(navPtTag);
-		foreach (GameObject n in navPtsToGrab){
+		ptsToGrab = GameObject.FindGameObjectsWithTag(navPtTag);
+		foreach (GameObject n in ptsToGrab){
 				navPts.Add(n);
 		}
 			

@@ -19,11 +19,11 @@ public class OCSQuadrantControl : MonoBehaviour {
 		gameObject.layer = 2;
 		//populate the renderers that are in this quadrant
 		//collider the size of the quadrant						
-		OCSRoomControl[] renderers = FindObjectsOfType(typeof(OCSRoomControl)) as OCSRoomControl[];
-		if( renderers.Length > 0 ) {
+		OCSRoomControl[] rooms = FindObjectsOfType(typeof(OCSRoomControl)) as OCSRoomControl[];
+		if( rooms.Length > 0 ) {
 			roomsToControl = new List<OCSRoomControl>();
 			//populate our renderers to be controlled
-			foreach( OCSRoomControl room in renderers ) {
+			foreach( OCSRoomControl room in rooms ) {
 				//compare bounds
 				if( collider.bounds.Intersects( room.gameObject.renderer.bounds ) ) {
 					//check to see if the room in question has a special door for quadrant switching

@@ -58,14 +58,14 @@ public class PhoneMenuControl : MonoBehaviour {
 			buttons[i].UiButtonClicked += new Button.ButtonClicked(ButtonClicked);
         }
         //and group buttons...
-        GroupButton[] buttons2 = FindObjectsOfType(typeof(GroupButton)) as GroupButton[];
-        for (int i = 0; i < buttons2.Length; i++) {
-			buttons2[i].UiGrpButtonClicked += new GroupButton.GroupButtonClicked(GroupButtonClicked);
+        GroupButton[] groupButtons = FindObjectsOfType(typeof(GroupButton)) as GroupButton[];
+        for (int i = 0; i < groupButtons.Length; i++) {
+			groupButtons[i].UiGrpButtonClicked += new GroupButton.GroupButtonClicked(GroupButtonClicked);
         }
 		//and xbox buttons
-		XboxControllerButton[] buttons3 = FindObjectsOfType(typeof(XboxControllerButton)) as XboxControllerButton[];
-		for (int i = 0; i < buttons3.Length; i++) {
-			buttons3[i].UiButtonClicked += new XboxControllerButton.ButtonClicked(ButtonClicked);
+		XboxControllerButton[] xboxButtons = FindObjectsOfType(typeof(XboxControllerButton)) as XboxControllerButton[];
+		for (int i = 0; i < xboxButtons.Length; i++) {
+			xboxButtons[i].UiButtonClicked += new XboxControllerButton.ButtonClicked(ButtonClicked);
 		}
 	}
 	
@@ -78,14 +78,14 @@ public class PhoneMenuControl : MonoBehaviour {
 			buttons[i].UiButtonClicked -= new Button.ButtonClicked(ButtonClicked);
         }
         //and group buttons...
-        GroupButton[] buttons2 = FindObjectsOfType(typeof(GroupButton)) as GroupButton[];
-        for (int i = 0; i < buttons2.Length; i++) {
-			buttons2[i].UiGrpButtonClicked -= new GroupButton.GroupButtonClicked(GroupButtonClicked);
+        GroupButton[] groupButtons = FindObjectsOfType(typeof(GroupButton)) as GroupButton[];
+        for (int i = 0; i < groupButtons.Length; i++) {
+			groupButtons[i].UiGrpButtonClicked -= new GroupButton.GroupButtonClicked(GroupButtonClicked);
         }
 		//and xbox buttons
-		XboxControllerButton[] buttons3 = FindObjectsOfType(typeof(XboxControllerButton)) as XboxControllerButton[];
-		for (int i = 0; i < buttons3.Length; i++) {
-			buttons3[i].UiButtonClicked -= new XboxControllerButton.ButtonClicked(ButtonClicked);
+		XboxControllerButton[] xboxButtons = FindObjectsOfType(typeof(XboxControllerButton)) as XboxControllerButton[];
+		for (int i = 0; i < xboxButtons.Length; i++) {
+			xboxButtons[i].UiButtonClicked -= new XboxControllerButton.ButtonClicked(ButtonClicked);
 		}
 	}
 
