@@ -734,7 +734,7 @@ public class HuntsmanMecanimControl : MonoBehaviour
 		anim.SetBool("Drop", false);
 		thePoof.SendMessage("StopEmitting");
 		
-		// ends the wait begun above as its timer would have: zappers off, then to a crouch point
+		// ends the wait begun above: HideInRoom turns its zappers off, then sends him to a crouch point
 		HuntsmanManager.Instance.HideInRoom();
 	}
 	
