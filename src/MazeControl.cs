@@ -17,10 +17,10 @@ public class MazeControl : MonoBehaviour {
 			// Every direct child must have a renderer; only grandchildren are null-checked.
 			child.renderer.castShadows = false;
 			child.renderer.receiveShadows = true;
-			foreach( Transform child2 in child ) {
-				if( child2.renderer != null ) {
-					child2.renderer.castShadows = false;
-					child2.renderer.receiveShadows = false;
+			foreach( Transform grandchild in child ) {
+				if( grandchild.renderer != null ) {
+					grandchild.renderer.castShadows = false;
+					grandchild.renderer.receiveShadows = false;
 				}
 			}
 		}
